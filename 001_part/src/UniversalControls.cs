@@ -998,7 +998,7 @@ public class UniversalControls : MonoBehaviour
 	public virtual IEnumerator DisableJump () {
 		yield return new WaitForSeconds(0.001f);
 		
-		for (int i = 0; i < 8; i++)  
+		for (int i = 0; i < takeJumpCommand.Length; i++)  
 		takeJumpCommand[i] = false;
 	}
 	
@@ -1329,19 +1329,19 @@ public class UniversalControls : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Toggles the stored Mute flag between 0 and 1 and shows the matching sprite. This key is
-	/// separate from the "MuteSetting" key that ResumeButton reads.
+	/// Toggles the stored "MuteSetting" flag, the key that ResumeButton reads, between 0 and 1 and
+	/// shows the matching sprite.
 	/// </summary>
 	public virtual void MuteButton () 
 	{
-		if (PlayerPrefs.GetInt("Mute") == 0) 
+		if (PlayerPrefs.GetInt("MuteSetting") == 0) 
 		{
-			PlayerPrefs.SetInt("Mute", 1);
+			PlayerPrefs.SetInt("MuteSetting", 1);
 			GameObject.Find("Mute Button").GetComponent<Image>().sprite = sOff;
 		}
 		else 
 		{
-			PlayerPrefs.SetInt("Mute", 0);
+			PlayerPrefs.SetInt("MuteSetting", 0);
 			GameObject.Find("Mute Button").GetComponent<Image>().sprite = sOn;
 		}
     }

@@ -81,8 +81,8 @@ public class GooglePlayLogInButton : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the cloud loading screen and never hides it. LoadCloud is called every frame until
-    /// loadedData becomes true.
+    /// Shows the cloud loading screen until the cloud save is loaded. LoadCloud is called every
+    /// frame until loadedData becomes true.
     /// </summary>
     IEnumerator LoadCloudCoroutine()
     {
@@ -92,5 +92,6 @@ public class GooglePlayLogInButton : MonoBehaviour
             AndroidSaveDataWriter.LoadCloud();
             yield return new WaitForEndOfFrame();
         }
+        GPGScloudLoadingScreen.SetActive(false);
     }
 }

@@ -18,8 +18,8 @@ public class NewsNotification : MonoBehaviour
     private string newsURL = "https://news.game.example/news/news.txt";
 
     /// <summary>
-    /// Hidden first so no panel shows until news is asked for; this method only records the
-    /// version.
+    /// Hidden first so no panel shows until there is news; a new version is recorded and its
+    /// news shown.
     /// </summary>
     private IEnumerator Start()
     {
@@ -104,6 +104,7 @@ public class NewsNotification : MonoBehaviour
 
             PlayerPrefs.SetInt("NewsVersion", newNewsVersion);
             PlayerPrefs.Save();
+            ShowNewsNotification(true);
         }
     }
 

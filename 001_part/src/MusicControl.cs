@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MusicControl : MonoBehaviour
+{
+	public AudioClip titleScreen;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class TrophieManager : MonoBehaviour
+{
+	public bool noEnemiesKilled = true;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ClickableWebLink : MonoBehaviour
+{
+    public string webAddress;
+
+    public void OpenWebLink()
+    {
+        Application.OpenURL(webAddress);
+    }
+}
