@@ -199,9 +199,8 @@ public class UniversalControls : MonoBehaviour
 		// later lookups by name keep working.
 		if (SceneManager.GetActiveScene().name == "W4L1") 
 		{
-			int i = 0;
 			Color c = GameObject.Find("Companion Time").GetComponent<Text>().color;
-			c.a = i;
+			c.a = 0;
 			GameObject.Find("Companion Time").GetComponent<Text>().color = c;
 		}
 		
@@ -934,18 +933,17 @@ public class UniversalControls : MonoBehaviour
 	/// All nine blobs jump and start climbing together.
 	/// </summary>
 	public virtual void JumpButton () {
-		bool canJump = true;
 		if (controlAllowed == true && catIsPlayer && controlPlayer) 
 		{
-			if (takeJumpCommand[0] == canJump ||
-		    	takeJumpCommand[1] == canJump ||
-		    	takeJumpCommand[2] == canJump ||
-		    	takeJumpCommand[3] == canJump ||
-		    	takeJumpCommand[4] == canJump ||
-		    	takeJumpCommand[5] == canJump ||
-		    	takeJumpCommand[6] == canJump ||
-		    	takeJumpCommand[7] == canJump ||
-		    	takeJumpCommand[8] == canJump) 
+			if (takeJumpCommand[0] ||
+		    	takeJumpCommand[1] ||
+		    	takeJumpCommand[2] ||
+		    	takeJumpCommand[3] ||
+		    	takeJumpCommand[4] ||
+		    	takeJumpCommand[5] ||
+		    	takeJumpCommand[6] ||
+		    	takeJumpCommand[7] ||
+		    	takeJumpCommand[8]) 
 			{
 				if (!paused) 
 				{
